@@ -1,0 +1,5 @@
+public enum GameState {
+    INTRO,
+    GAMEPLAY,
+    GAME_OVER
+}
