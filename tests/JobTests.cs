@@ -95,7 +95,7 @@ public class JobTests : ArenaTest {
         Hold(26, Key.G);
         var released = Time.time;
         var waves = new System.Collections.Generic.HashSet<Wave>();
-        while (player.AttackInstance.State == AttackState.READY) {
+        while (player.AttackInstance.State == AttackState.READY && Time.time - released < 3) {
             Engine.RunFrames(1);
             waves.UnionWith(Live<Wave>());
         }

@@ -34,13 +34,15 @@ public class RuleTests : ArenaTest {
     public void StateMachineRefusesTheSameStateAndEntersInputStatesWithoutUpdate() {
         var player = Begin()[0];
         var machine = new StateMachine();
-        var first = new InputState(new ActiveState(player));
-        machine.ChangeState(first);
-        machine.ChangeState(new InputState(null));
-        Assert.Same(first, machine.CurrentState);
+        var active = new ActiveState(player);
+        machine.ChangeState(active);
+        machine.ChangeState(new ActiveState(player));
+        Assert.Same(active, machine.CurrentState);
+        var input = new InputState(active);
+        machine.ChangeState(input);
         machine.Update();
-        Assert.IsType<ActiveState>(machine.CurrentState);
-        Assert.Equal(0, first.Updates);
+        Assert.Same(active, machine.CurrentState);
+        Assert.Equal(0, input.Updates);
     }
 
     [Fact]
