@@ -129,16 +129,17 @@ namespace DG.Tweening {
         public static Tweener DOScale(this Transform transform, float endValue, float duration) => transform.DOScale(Vector3.one * endValue, duration);
 
         public static Tweener DOScale(this Transform transform, Vector3 endValue, float duration) {
-            return new Tweener(transform, duration, () => {
-                var start = transform.localScale;
-                return p => transform.localScale = start + (endValue - start) * p;
-            });
+            return To(transform, () => transform.localScale, v => transform.localScale = v, endValue, duration);
         }
 
         public static Tweener DOLocalMove(this Transform transform, Vector3 endValue, float duration, bool snapping) {
-            return new Tweener(transform, duration, () => {
-                var start = transform.localPosition;
-                return p => transform.localPosition = start + (endValue - start) * p;
+            return To(transform, () => transform.localPosition, v => transform.localPosition = v, endValue, duration);
+        }
+
+        static Tweener To(Object target, Func<Vector3> getter, Action<Vector3> setter, Vector3 endValue, float duration) {
+            return new Tweener(target, duration, () => {
+                var start = getter();
+                return p => setter(start + (endValue - start) * p);
             });
         }
 
