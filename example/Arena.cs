@@ -69,6 +69,7 @@ public static class Arena {
         } else {
             ChargeAttack charge = index == 1 ? attack.AddComponent<ChargeAttack>() : index == 2 ? attack.AddComponent<ProjectileAttack>() : attack.AddComponent<SequenceAttack>();
             charge.ChargeTime = 1;
+            SetField(charge, "_timeThreshold", 0.2f);
             SetField(charge, "_knockBack", index == 3 ? 20f : 100f);
             baseAttack = charge;
         }

@@ -6,6 +6,7 @@ using UnityEngine;
 /// </summary>
 public class ChargeAttack : BaseAttack {
     public float ChargeTime;
+    [SerializeField]
     [Range(0, 1)]
     protected float _timeThreshold;
     [SerializeField]

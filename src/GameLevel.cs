@@ -8,11 +8,12 @@ public class GameLevel : MonoBehaviour {
     public Transform SpawnPoint2;
 
     /// <summary>
-    /// A second instance destroys its object, yet still takes over Instance below.
+    /// A second instance destroys its object and leaves Instance to the first.
     /// </summary>
     void Awake() {
         if (Instance != null) {
             Destroy(this.gameObject);
+            return;
         }
 
         Instance = this;
@@ -25,7 +26,9 @@ public class GameLevel : MonoBehaviour {
     /// Cleared so that lookups do not hold a destroyed level after a scene reload.
     /// </summary>
     void OnDisable() {
-        Instance = null;
+        if (Instance == this) {
+            Instance = null;
+        }
     }
 
     void Start() {

@@ -64,11 +64,9 @@ public class PlayerController : MonoBehaviour {
         }
     }
 
-    public void OnWaveCollision(float pushStrength) {
-        // The cast is used to find the contact point; the push goes from that point through this
-        // player's center.
-        RaycastHit2D hit = Physics2D.CircleCast(Transform.position, _radius + 0.01f, Transform.forward);
-        Vector3 normal = (Transform.position - (Vector3)hit.point).normalized;
+    public void OnWaveCollision(float pushStrength, Vector3 wavePosition) {
+        // The push goes from the wave's center through this player's center.
+        Vector3 normal = (Transform.position - wavePosition).normalized;
         Rigidbody.AddForce(normal * pushStrength);
     }
 

@@ -47,15 +47,16 @@ public class SequenceAttack : ChargeAttack {
         // A charge below 1/30 gives zero steps, so duration/steps is a division by zero, but the
         // loop then never runs.
         var steps = Mathf.FloorToInt(_charge * 30);
-        _shootTime = Time.time;
+        // The attack is not ready during the burst, and its cooldown counts from the burst's end.
+        _shootTime = Time.time + duration;
+        State = AttackState.COOLDOWN;
         var waitTime = duration / steps;
         for (int i = 0; i < steps; i++) {
             Execute(player, player.ShootingPoint.position);
             yield return new WaitForSeconds(waitTime);
         }
 
-        // The attack only enters cooldown after the last wave, so IsReady stays true while the
-        // burst runs.
+        // The player's charge visuals are reset only after the last wave.
         State = AttackState.COOLDOWN;
         player.OnCooldownStarted();
     }

@@ -58,7 +58,10 @@ public class Wave : MonoBehaviour {
 
 
     private void OnTriggerEnter2D(Collider2D other) {
-        // Any trigger that has no PlayerController here throws a NullReferenceException.
-        other.GetComponent<PlayerController>().OnWaveCollision(_currentStrength);
+        // Only players are pushed; other triggers, such as another wave, are ignored.
+        PlayerController player = other.GetComponent<PlayerController>();
+        if (player != null) {
+            player.OnWaveCollision(_currentStrength, transform.position);
+        }
     }
 }

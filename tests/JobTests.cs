@@ -73,6 +73,12 @@ public class JobTests : ArenaTest {
         Assert.True(player.Rigidbody.velocity.x < 0);
         Engine.RunFrames(20);
         Assert.Equal(1, player.transform.localScale.x, Near);
+
+        // A tap charges up to the threshold set on the prefab.
+        Engine.RunFrames(10);
+        Hold(1, Key.G);
+        Engine.RunFrames(1);
+        Assert.Equal(prefab.Parameters.LifeTime * 0.2f, Live<Wave>().Single().Parameters.LifeTime, Near);
     }
 
     [Fact]
@@ -93,20 +99,25 @@ public class JobTests : ArenaTest {
     public void SequenceAttackFiresChargeTimesThirtyWavesThenCoolsDown() {
         var player = Begin(3)[0];
         Hold(26, Key.G);
+        Engine.RunFrames(1);
         var released = Time.time;
-        var waves = new System.Collections.Generic.HashSet<Wave>();
-        while (player.AttackInstance.State == AttackState.READY && Time.time - released < 3) {
-            Engine.RunFrames(1);
+        var waves = new System.Collections.Generic.HashSet<Wave>(Live<Wave>());
+        for (int frame = 1; player.AttackInstance.State != AttackState.READY && frame < 200; frame++) {
+            // A second charge during the burst starts no second burst.
+            Hold(1, frame > 10 && frame < 40 ? new[] { Key.G } : new Key[0]);
             waves.UnionWith(Live<Wave>());
         }
         Assert.Equal(15, waves.Count);
-        Assert.InRange(Time.time - released, 2.6f, 2.8f);
+        Assert.InRange(Time.time - released, 3.1f, 3.2f);
     }
 
     [Fact]
     public void WavePushesAPlayerAwayAndIsDestroyed() {
         var players = Begin();
         players[1].transform.position = new Vector3(0.5f, 0);
+        // A bumper beside the player does not turn the push.
+        var bumper = Live<PopulateRandomSlots>().Single().Hazards.Select(h => h.Prefab).Single(h => h.GetComponent<BounceOncollisionWithPlayer>() != null);
+        UnityEngine.Object.Instantiate(bumper, new Vector3(0.5f, -0.85f), Quaternion.identity);
         Hold(1, Key.G);
         Engine.RunFrames(30);
         Assert.True(players[1].Rigidbody.velocity.x > 0);
