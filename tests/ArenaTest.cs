@@ -30,6 +30,11 @@ public abstract class ArenaTest {
 
     protected static T[] Live<T>() => Engine.Live().OfType<T>().ToArray();
 
+    /// <summary>The hazard prefab, of those PopulateRandomSlots places, that carries T.</summary>
+    protected static GameObject HazardPrefab<T>() where T : Component {
+        return Live<PopulateRandomSlots>().Single().Hazards.Select(h => h.Prefab).Single(h => h.GetComponent<T>() != null);
+    }
+
     protected static void Hold(int frames, params Key[] keys) {
         InputManager.HeldKeys.UnionWith(keys);
         Engine.RunFrames(frames);

@@ -116,8 +116,7 @@ public class JobTests : ArenaTest {
         var players = Begin();
         players[1].transform.position = new Vector3(0.5f, 0);
         // A bumper beside the player does not turn the push.
-        var bumper = Live<PopulateRandomSlots>().Single().Hazards.Select(h => h.Prefab).Single(h => h.GetComponent<BounceOncollisionWithPlayer>() != null);
-        UnityEngine.Object.Instantiate(bumper, new Vector3(0.5f, -0.85f), Quaternion.identity);
+        UnityEngine.Object.Instantiate(HazardPrefab<BounceOncollisionWithPlayer>(), new Vector3(0.5f, -0.85f), Quaternion.identity);
         Hold(1, Key.G);
         Engine.RunFrames(30);
         Assert.True(players[1].Rigidbody.velocity.x > 0);
@@ -129,9 +128,8 @@ public class JobTests : ArenaTest {
     [Fact]
     public void HazardsSpinKillAndPunch() {
         var player = Begin()[0];
-        var hazards = Live<PopulateRandomSlots>().Single().Hazards.Select(h => h.Prefab).ToArray();
-        var spinner = UnityEngine.Object.Instantiate(hazards.Single(h => h.GetComponent<KillPlayer>() != null), new Vector3(0, 8), Quaternion.identity);
-        var bumper = UnityEngine.Object.Instantiate(hazards.Single(h => h.GetComponent<BounceOncollisionWithPlayer>() != null), player.transform.position + new Vector3(0, 0.9f), Quaternion.identity);
+        var spinner = UnityEngine.Object.Instantiate(HazardPrefab<KillPlayer>(), new Vector3(0, 8), Quaternion.identity);
+        var bumper = UnityEngine.Object.Instantiate(HazardPrefab<BounceOncollisionWithPlayer>(), player.transform.position + new Vector3(0, 0.9f), Quaternion.identity);
         var output = new StringWriter();
         var console = Console.Out;
         Console.SetOut(output);
