@@ -43,7 +43,7 @@ public class ActiveState : BaseState {
             
         }
 
-        if ((float)controller.InputActions.Rotate != 0) {
+        if (controller.InputActions.Rotate != 0) {
             // Rotate runs from -1 to 1, and the sign is flipped so that right input turns
             // clockwise.
             controller.Transform.Rotate(controller.Transform.forward, -controller.InputActions.Rotate.Value * controller.Stats.TurnSpeed);

@@ -22,7 +22,7 @@ public class ChargingState : BaseState {
 
     public override BaseState HandleInput() {
 
-        if ((float)controller.InputActions.Rotate != 0) {
+        if (controller.InputActions.Rotate != 0) {
             controller.Transform.Rotate(controller.Transform.forward, -controller.InputActions.Rotate.Value * controller.Stats.TurnSpeed);
         }
 

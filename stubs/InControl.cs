@@ -97,7 +97,7 @@ namespace InControl {
         public float StateThreshold { get; set; }
         public float Value => _positive.Value - _negative.Value;
 
-        public static explicit operator float(PlayerOneAxisAction action) => action.Value;
+        public static implicit operator float(PlayerOneAxisAction action) => action.Value;
     }
 
     public class PlayerTwoAxisAction {
