@@ -34,11 +34,10 @@ public class Wave : MonoBehaviour {
         transform.right = direction;
 
         // Speed always uses OutQuad; scaleEasing only affects scale, fade and strength.
-        Ease easing = Ease.OutQuad;
         float currentSpeed = Parameters.Speed;
 
         DOTween.To(() => currentSpeed, x => _rigidbody.velocity = transform.right * x, 0, Parameters.LifeTime)
-            .SetEase(easing);
+            .SetEase(Ease.OutQuad);
         transform.DOScale(Parameters.FinalScale, Parameters.LifeTime)
             .SetEase(scaleEasing);
 
