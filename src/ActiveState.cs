@@ -23,17 +23,17 @@ public class ActiveState : BaseState {
     public override BaseState HandleInput() {
 
         //Moving logic
-        bool state = controller.InputActions.Move.HasChanged && controller.InputActions.Move.IsPressed;
-        if (state) {
+        bool pressed = controller.InputActions.Move.HasChanged && controller.InputActions.Move.IsPressed;
+        if (pressed) {
             controller.Rigidbody.AddForce(controller.Transform.right * controller.Stats.MoveSpeed);
             controller.SoundManager.PlayMoveSound();
         }
 
         //Attack logic
-        state = controller.InputActions.Attack.HasChanged && controller.InputActions.Attack.IsPressed;
+        pressed = controller.InputActions.Attack.HasChanged && controller.InputActions.Attack.IsPressed;
         // Charge attacks go to ChargingState, instant ones to FiringState; other attack types are
         // ignored.
-        if (controller.AttackInstance.IsReady && state) {
+        if (controller.AttackInstance.IsReady && pressed) {
 
             if (controller.AttackInstance is ChargeAttack)
                 return new ChargingState(controller);
